@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+
+[Serializable]
+public class startStunt : MonoBehaviour
+{
+    // Use this for initialization
+    public virtual void Start()
+    {
+    }
+}

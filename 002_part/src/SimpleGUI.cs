@@ -20,7 +20,7 @@ public class SimpleGUI : MonoBehaviour {
 	public AI_Script[] allCars2;
 	public GameObject[] carObjects;
 	private GameObject player;
-	private CamSmoothFollow camfollow;
+	private SmoothFollowCSharp camfollow;
 	private CarMain carmain_Script;
 	private string playerdirection = string.Empty;
 
@@ -185,7 +185,7 @@ public class SimpleGUI : MonoBehaviour {
 
 		carcontrol_Script = player.GetComponent<CarControl>();
 		camcontrol=Camera.main.GetComponent<CameraControl>();
-		camfollow = MapCamera.GetComponent<CamSmoothFollow> ();
+		camfollow = MapCamera.GetComponent<SmoothFollowCSharp> ();
 		carmain_Script=GameObject.Find("Main").GetComponent<CarMain>();
 
         shakeCam=Camera.main.GetComponent<shakerJS>();

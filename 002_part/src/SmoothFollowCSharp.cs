@@ -11,6 +11,7 @@ public class SmoothFollowCSharp : MonoBehaviour {
 	public float height =  5.0f;
 	public float heightDamping =  2.0f;
 	public float rotationDamping =  3.0f;
+	public bool ispause;
 
 	/// <summary>
 	/// Target is found once by tag; if it is missing LateUpdate does nothing.
@@ -24,7 +25,7 @@ public class SmoothFollowCSharp : MonoBehaviour {
 	/// </summary>
 	void  LateUpdate ()
 	{
-		if (!target)
+		if (!target || ispause)
 		{
 			return;
 		}

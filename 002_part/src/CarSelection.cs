@@ -220,6 +220,7 @@ public class CarSelection : MonoBehaviour {
 
     void Update()
     {
+        gamepadConnected = Input.GetJoystickNames().Length > 0;
 
         // Cars flagged as leaving move forward at 11 units per second in their parent's local
         // space. The flags are cleared 4 s after they are set, so each car travels about 44 units.

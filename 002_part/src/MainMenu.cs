@@ -125,6 +125,7 @@ public class MainMenu : MonoBehaviour {
 
 		tap_sprite = tapbtn.GetComponent<Image>();
 		tilt_sprite = tiltbtn.GetComponent<Image>();
+		changeMail_texture();
 	}
 	
 	public void cashStoreFtn()
@@ -226,6 +227,7 @@ public class MainMenu : MonoBehaviour {
 		
 		// This runs every frame, so these two keys follow whether a joystick is connected, not the
 		// last control button pressed.
+		gamepadConnected = Input.GetJoystickNames().Length>0;
 		if(Input.GetJoystickNames().Length>0)
 		{
 			PlayerPrefs.SetString("GamepadControl", "True");

@@ -215,6 +215,7 @@ public class SimpleGUI : MonoBehaviour {
 	/// </summary>
 	void Update()
 	{
+		gamepadConnected = Input.GetJoystickNames().Length > 0;
 		if (Input.GetKeyDown (KeyCode.Escape))
 		{
 			isPause=!isPause;

@@ -102,12 +102,13 @@ namespace UnityEngine
             onClick();
         }
 
+        // A press is held for one frame and let go in the next.
         public static void Hold(KeyCode key) => Input.keys.Add(key);
         public static void Release(KeyCode key) => Input.keys.Remove(key);
-        public static void Press(KeyCode key) { Hold(key); Step(); Release(key); }
+        public static void Press(KeyCode key) { Hold(key); Step(); Release(key); Step(); }
         public static void HoldButton(string button) => Input.buttons.Add(button);
         public static void ReleaseButton(string button) => Input.buttons.Remove(button);
-        public static void PressButton(string button) { HoldButton(button); Step(); ReleaseButton(button); }
+        public static void PressButton(string button) { HoldButton(button); Step(); ReleaseButton(button); Step(); }
         public static void SetAxis(string axis, float value) => Input.axes[axis] = value;
         public static void SetTouches(params Touch[] touches) { Input.touches.Clear(); Input.touches.AddRange(touches); }
         public static void SetJoysticks(params string[] names) => Input.joysticks = names;

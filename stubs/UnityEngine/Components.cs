@@ -40,7 +40,6 @@ namespace UnityEngine
     public class AnimationState
     {
         public string name;
-        public AnimationClip clip;
         public float speed = 1;
     }
 
@@ -55,7 +54,7 @@ namespace UnityEngine
 
         public void AddClip(AnimationClip clip, string newName)
         {
-            states[newName] = new AnimationState { name = newName, clip = clip };
+            states[newName] = new AnimationState { name = newName };
             this.clip = this.clip ?? clip;
         }
 
@@ -86,7 +85,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float pitch = 1;
         public bool isPlaying { get; private set; }
 

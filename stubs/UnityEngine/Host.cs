@@ -32,7 +32,6 @@ namespace UnityEngine
         public static readonly List<string> Logged = new List<string>();
         public static TextWriter LogOut = Console.Error;
         public static bool QuitRequested;
-        public static int Frame { get; private set; }
 
         public static void Log(string line)
         {
@@ -121,7 +120,6 @@ namespace UnityEngine
 
         static void RunFrame()
         {
-            Frame++;
             Time.deltaTime = Time.timeScale / 60f;
             Time.timeSinceLevelLoad += Time.deltaTime;
             var live = LiveBehaviours();

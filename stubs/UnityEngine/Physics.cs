@@ -14,7 +14,7 @@ namespace UnityEngine
         FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force }
 
     public class Rigidbody : Component
     {
@@ -95,7 +95,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
         public Transform transform => collider.transform;
     }
@@ -200,7 +199,7 @@ namespace UnityEngine
                 if (near <= far && near < best)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { point = origin + dir * near, distance = near, collider = box };
+                    hitInfo = new RaycastHit { point = origin + dir * near, collider = box };
                 }
             }
             return best < float.MaxValue;

@@ -27,9 +27,9 @@ namespace UnityEngine
         public const int NeverSleep = -1;
     }
 
-    public enum KeyCode { None, Space, Escape, E, LeftArrow, RightArrow, Return }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum RuntimePlatform { Android, WindowsEditor, WindowsPlayer, LinuxPlayer }
+    public enum KeyCode { None, Space, Escape, E }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
+    public enum RuntimePlatform { Android, WindowsEditor }
 
     public struct Touch
     {

@@ -225,9 +225,9 @@ public class MainMenu : MonoBehaviour {
 			menuPanel.SetActive(true);
 		}
 		
+		gamepadConnected = Input.GetJoystickNames().Length>0;
 		// This runs every frame, so these two keys follow whether a joystick is connected, not the
 		// last control button pressed.
-		gamepadConnected = Input.GetJoystickNames().Length>0;
 		if(Input.GetJoystickNames().Length>0)
 		{
 			PlayerPrefs.SetString("GamepadControl", "True");

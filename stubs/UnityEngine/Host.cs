@@ -127,17 +127,17 @@ namespace UnityEngine
                 if (!m.started && m.enabled && m.live)
                 {
                     m.started = true;
-                    Send(m, "Start");
+                    Call(m, "Start");
                 }
             Physics.Simulate();
             foreach (var m in live)
-                if (m.started && m.enabled && m.live) Send(m, "Update");
+                if (m.started && m.enabled && m.live) Call(m, "Update");
             RunInvokes();
             RunCoroutines();
             foreach (var m in LiveBehaviours())
-                if (m.started && m.enabled && m.live) Send(m, "LateUpdate");
+                if (m.started && m.enabled && m.live) Call(m, "LateUpdate");
             foreach (var m in LiveBehaviours())
-                if (m.started && m.enabled && m.live) Send(m, "OnGUI");
+                if (m.started && m.enabled && m.live) Call(m, "OnGUI");
             foreach (var d in doomed.Where(d => d.due <= Time.timeSinceLevelLoad).ToList())
             {
                 doomed.Remove(d);
@@ -229,8 +229,6 @@ namespace UnityEngine
             return methods[(type, name)] = m;
         }
 
-        internal static void Send(MonoBehaviour target, string message, params object[] args) => Call(target, message, args);
-
         // Sends a physics message to every script on the object, enabled or not, as the engine does.
         internal static void SendAll(GameObject g, string message, object arg)
         {
@@ -244,12 +242,12 @@ namespace UnityEngine
             if (!m.awoken)
             {
                 m.awoken = true;
-                Send(m, "Awake");
+                Call(m, "Awake");
             }
             if (m.enabled && !m.live && m.gameObject.activeInHierarchy)
             {
                 m.live = true;
-                Send(m, "OnEnable");
+                Call(m, "OnEnable");
             }
         }
 
@@ -263,7 +261,7 @@ namespace UnityEngine
             if (m.live)
             {
                 m.live = false;
-                Send(m, "OnDisable");
+                Call(m, "OnDisable");
             }
         }
 
@@ -292,9 +290,7 @@ namespace UnityEngine
 
         internal static void Destroy(Object obj, float t)
         {
-            if (!obj) return;
-            if (t <= 0) doomed.Add((obj, 0));
-            else doomed.Add((obj, Time.timeSinceLevelLoad + t));
+            if (obj) doomed.Add((obj, Time.timeSinceLevelLoad + t));
         }
 
         static void Remove(Object obj)

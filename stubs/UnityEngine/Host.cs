@@ -58,6 +58,7 @@ namespace UnityEngine
             Physics.touching.Clear();
             loading = null;
             nextLevel = null;
+            EventSystems.EventSystem.current.currentSelectedGameObject = null;
             Application.loadedLevelName = name;
             Application.loadedLevel = index;
             Time.timeSinceLevelLoad = 0;

@@ -52,11 +52,18 @@ public class CarControl : MonoBehaviour {
 		}
 
 		float steer = 0;
-		if (PlayerPrefs.GetString("GamepadControl") == "True" || PlayerPrefs.GetString("tiltControl") == "True")
+		if (PlayerPrefs.GetString("GamepadControl") == "True")
 		{
 			if (CarMain.tilt)
 			{
-				steer = PlayerPrefs.GetString("GamepadControl") == "True" ? Input.GetAxisRaw("Horizontal") : Input.acceleration.x;
+				steer = Input.GetAxisRaw("Horizontal");
+			}
+		}
+		else if (PlayerPrefs.GetString("tiltControl") == "True")
+		{
+			if (CarMain.tilt)
+			{
+				steer = Input.acceleration.x;
 			}
 		}
 		else if (PlayerPrefs.GetString("tapControl") == "True")

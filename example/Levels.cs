@@ -248,14 +248,14 @@ public static class Levels
         cs.pressAtext_track = Label("PressA", env);
         var selectTrack = Button("SelectTrack", env);
 
-        // Level selection: five buttons on a slider, each with its highlight as child 0.
+        // Level selection: five buttons on a slider, each with its own "taptocontinue" button as child 0.
         var slider = Clips(Make("LevelSlider", levels), "moveleft_LevelSlider", "moveright_LevelSlider");
         slider.AddComponent<SwipeLevels>();
         var clipNames = new[] { "level1_loadAnim", "level2_loadAnim", "level3loadAnim", "level4_loadAnim", "level5_loadAnim" };
         var buttons = Enumerable.Range(0, 5).Select(i =>
         {
             var b = Clips(Button("Level" + (i + 1), slider), clipNames[i]);
-            Make("Highlight", b, false);
+            Button("taptocontinue", b, false);
             return b;
         }).ToArray();
         var locks = Enumerable.Range(1, 4).Select(i => Clips(Make("Level" + (i + 1) + "Lock", slider, false), clipNames[i])).ToArray();
@@ -274,7 +274,6 @@ public static class Levels
         cs.level4Poitner = Picture("Level4Pointer", levels);
         cs.level5Poitner = Picture("Level5Pointer", levels);
         cs.pressAtext_level = Label("PressA", levels);
-        Button("taptocontinue", levels);
         cs.InsertPanel = Make("InsertPanel", canvas, false);
         cs.progress_bar = Make("ProgressBar", cs.InsertPanel);
         cs.progressbar = Picture("Fill", cs.progress_bar);

@@ -71,7 +71,8 @@ static class Program
         Click("SelectTrack", () => { shop.Track1(); shop.gotoLevelSelection(); });
         Host.Run(2);
         Click("Level1", shop.tapToContinue_level);
-        Click("taptocontinue", shop.Level1);
+        Host.Click(shop.level1objc.transform.GetChild(0).gameObject, shop.Level1);
+        Host.Step();
         Say("level 1: mission " + PlayerPrefs.GetInt("Mission"));
         Wait(() => shop.progress.text != "", "the load to begin");
         Say("loading: " + shop.progress.text);

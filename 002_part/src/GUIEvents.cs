@@ -912,9 +912,9 @@ public class GUIEvents : MonoBehaviour
 
                     if (Input.GetKeyDown(KeyCode.E))
                     {
-                        // Confirming item 0 does nothing in this block.
                         if (MainMenuItems[0].GetComponent<Button>().interactable)
                         {
+                            MainMenu.selfInstance.showSplashftn();
                         }
                         else if (MainMenuItems[1].GetComponent<Button>().interactable)
                         {
@@ -1217,6 +1217,7 @@ public class GUIEvents : MonoBehaviour
                         {
                             if (MainMenuItems[0].GetComponent<Button>().interactable)
                             {
+                                MainMenu.selfInstance.showSplashftn();
                             }
                             else if (MainMenuItems[1].GetComponent<Button>().interactable)
                             {

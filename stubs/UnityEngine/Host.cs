@@ -194,7 +194,14 @@ namespace UnityEngine
         {
             while (r.stack.Count > 0)
             {
-                if (!r.stack.Peek().MoveNext())
+                bool moved;
+                try { moved = r.stack.Peek().MoveNext(); }
+                catch (Exception e)
+                {
+                    Report(r.owner, "coroutine", e);
+                    break;
+                }
+                if (!moved)
                 {
                     r.stack.Pop();
                     continue;
@@ -217,8 +224,12 @@ namespace UnityEngine
             var m = Method(target.GetType(), method);
             if (m == null) return null;
             try { return m.Invoke(target, m.GetParameters().Length == 0 ? null : args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+            catch (TargetInvocationException e) { Report(target, method, e.InnerException); return null; }
         }
+
+        // As on the engine, a script's exception is written to the log and the frame goes on.
+        static void Report(MonoBehaviour target, string method, Exception e) =>
+            Log("exception in " + target.GetType().Name + "." + method + ": " + e.GetType().Name + ": " + e.Message);
 
         static MethodInfo Method(Type type, string name)
         {

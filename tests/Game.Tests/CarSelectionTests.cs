@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -359,6 +358,23 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
+    public void C8_AfterBackFromTheLevelsALevelIsStillChosenByTouch()
+    {
+        var cs = Showroom();
+        cs.gotoTrackSelection_custom();
+        cs.gotoLevelSelection();
+        Host.Run(1.5f);
+        Host.Press(KeyCode.Escape);
+        Click("SelectTrack", cs.gotoLevelSelection);
+        Host.Run(1.5f);
+        Click("Level1", cs.tapToContinue_level);
+        Click("taptocontinue", cs.Level1);
+        Assert.False(cs.level1objc.transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(cs.InsertPanel.activeSelf);
+        Assert.True(Host.RunUntil(() => Application.loadedLevelName == "Track1", 3));
+    }
+
+    [Fact]
     public void C9_CashStoreOpensOverTheInsufficientPanelAndBackClosesItFirst()
     {
         var cs = Showroom();
@@ -397,7 +413,6 @@ public class CarSelectionTests : Harness
         Host.Press(KeyCode.E);
         Assert.True(cs.levelPanel.activeSelf);
         Assert.False(cs.InsertPanel.activeSelf);
-        EventSystem.current.currentSelectedGameObject = cs.level1objc;
         Host.Press(KeyCode.E);
         Assert.True(cs.InsertPanel.activeSelf);
     }
@@ -420,5 +435,19 @@ public class CarSelectionTests : Harness
         Host.SetJoysticks();
         Host.Step();
         Assert.All(events.level1Items, b => Assert.True(Interactable(b)));
+    }
+
+    [Fact]
+    public void GamepadConfirmsALevelAndTheTrackLoadsWithItsMission()
+    {
+        Host.SetJoysticks("pad");
+        var cs = Showroom();
+        Host.PressButton("joystick button 0");
+        Host.PressButton("joystick button 0");
+        Host.Run(1.5f);
+        Host.PressButton("joystick button 0");
+        Assert.True(cs.InsertPanel.activeSelf);
+        Assert.True(Host.RunUntil(() => Application.loadedLevelName == "Track1", 3));
+        Assert.Equal(1, PlayerPrefs.GetInt("Mission"));
     }
 }

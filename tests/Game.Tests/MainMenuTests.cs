@@ -226,6 +226,12 @@ public class MainMenuTests : Harness
         Host.Press(KeyCode.E);
         Assert.False(Menu.settingPanel.activeSelf);
         Assert.Equal("False", PlayerPrefs.GetString("MusicOn"));
+
+        Host.Run(1);
+        Assert.True(Interactable(events.MainMenuItems[0]));
+        Host.Press(KeyCode.E);
+        Assert.True(Menu.splashScreen.activeSelf);
+        Assert.True(Host.RunUntil(() => Application.loadedLevelName == "CarSelection", 7));
     }
 
     [Fact]
@@ -249,5 +255,17 @@ public class MainMenuTests : Harness
         Host.Step();
         Assert.All(events.SettingsItems.Concat(events.MainMenuItems).Concat(events.QuitItems), b => Assert.True(Interactable(b)));
         Assert.True(Interactable(events.tapbtn));
+    }
+
+    [Fact]
+    public void GamepadButtonZeroOnPlayShowsTheSplashAndLoadsCarSelection()
+    {
+        Host.SetJoysticks("pad");
+        Load("MainMenu");
+        Host.Step();
+        Assert.True(Interactable(GUIEvents.instance.MainMenuItems[0]));
+        Host.PressButton("joystick button 0");
+        Assert.True(Menu.splashScreen.activeSelf);
+        Assert.True(Host.RunUntil(() => Application.loadedLevelName == "CarSelection", 7));
     }
 }

@@ -102,7 +102,7 @@ public static class Levels
         mm.buttonClick = Sound("buttonClick");
         var play = Button("Play", panel);
         var setting = Button("Settings", panel);
-        foreach (var name in new[] { "CashStore", "Facebook", "MoreGames", "Share", "Download", "PolicePursuit", "TurboNonVr" })
+        foreach (var name in new[] { "CashStore", "Facebook", "MoreGames", "Share", "Download", "OtherGame1", "OtherGame2" })
             Button(name, panel);
         Button("CloseCashStore", mm.cashStorePanel);
         Button("CloseAd", mm.AdPanel);

@@ -17,7 +17,7 @@ public class CameraControl : MonoBehaviour {
 	void Start()
 	{
 		player = GameObject.FindGameObjectWithTag("playerControl").transform;
-		levelCam();
+		Next();
 	}
 
 	public void Next()

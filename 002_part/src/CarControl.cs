@@ -20,6 +20,7 @@ public class CarControl : MonoBehaviour {
 	float boost;
 	float nitro;
 	Vector3 lastPosition;
+	static readonly string[] boostEnds = { "boosterOff", "booster2Off", "booster3Off", "booster4Off" };
 
 	void Awake()
 	{
@@ -43,12 +44,17 @@ public class CarControl : MonoBehaviour {
 			return;
 		}
 
-		// Boost strength follows switchCounter (0 to 3); each level ends through its own method.
+		// Boost strength follows switchCounter (0 to 3); each level ends through its own method, and a
+		// new boost cancels the pending end of the one before it.
 		if (carBoost)
 		{
 			carBoost = false;
 			boost = 5 * (switchCounter + 1);
-			Invoke(switchCounter == 0 ? "boosterOff" : "booster" + (switchCounter + 1) + "Off", 3f);
+			foreach (string end in boostEnds)
+			{
+				CancelInvoke(end);
+			}
+			Invoke(boostEnds[switchCounter], 3f);
 		}
 
 		float steer = 0;

@@ -24,13 +24,14 @@ public class CarMain : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Puts the player car on the current checkpoint's pose, standing still.
+	/// Puts the player car on the pose of the last checkpoint it passed (the first before any), standing still.
 	/// </summary>
 	public void Reset()
 	{
+		Transform checkpoint = checkPointArray[Mathf.Max(currentCheckpoint - 1, 0)];
 		GameObject player = GameObject.FindGameObjectWithTag("playerControl");
-		player.transform.position = checkPointArray[currentCheckpoint].position;
-		player.transform.rotation = checkPointArray[currentCheckpoint].rotation;
+		player.transform.position = checkpoint.position;
+		player.transform.rotation = checkpoint.rotation;
 		player.rigidbody.velocity = Vector3.zero;
 		player.rigidbody.angularVelocity = Vector3.zero;
 	}

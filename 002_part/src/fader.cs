@@ -24,9 +24,7 @@ public class fader : MonoBehaviour {
 			}
 	}
 	void FadeToClear(){
-		// Lerps toward black, whose alpha is 1, yet the end check waits for alpha 0.2 or less; it
-		// only ends if the texture's alpha already falls low enough.
-		guiTexture.color = Color.Lerp(guiTexture.color, Color.black, fadeSpeed * Time.deltaTime);
+		guiTexture.color = Color.Lerp(guiTexture.color, Color.clear, fadeSpeed * Time.deltaTime);
 	}
 	void StartScene()
 	{

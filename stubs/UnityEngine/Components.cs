@@ -39,7 +39,6 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public string name;
         public float speed = 1;
     }
 
@@ -54,7 +53,7 @@ namespace UnityEngine
 
         public void AddClip(AnimationClip clip, string newName)
         {
-            states[newName] = new AnimationState { name = newName };
+            states[newName] = new AnimationState();
             this.clip = this.clip ?? clip;
         }
 

@@ -181,9 +181,9 @@ namespace UnityEngine
             }
         }
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string name)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            var r = new Coroutine { owner = owner, methodName = name };
+            var r = new Coroutine { owner = owner };
             r.stack.Push(routine);
             routines.Add(r);
             Advance(r);

@@ -47,7 +47,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -94,7 +93,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
@@ -129,7 +128,6 @@ namespace UnityEngine
     public class Coroutine
     {
         internal MonoBehaviour owner;
-        internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waiting;
         internal float resumeAt;
@@ -141,11 +139,9 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.timeSinceLevelLoad + time });
         public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public void CancelInvoke() => Host.invokes.RemoveAll(i => i.owner == this);
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Host.Start(this, routine, null);
-        public Coroutine StartCoroutine(string methodName) => Host.Start(this, (IEnumerator)Host.Call(this, methodName), methodName);
-        public void StopCoroutine(string methodName) => Host.routines.RemoveAll(r => r.owner == this && r.methodName == methodName);
+        public Coroutine StartCoroutine(IEnumerator routine) => Host.Start(this, routine);
+        public Coroutine StartCoroutine(string methodName) => Host.Start(this, (IEnumerator)Host.Call(this, methodName));
 
         public static void print(object message) => Host.Log(message == null ? "Null" : message.ToString());
     }
@@ -173,7 +169,7 @@ namespace UnityEngine
             set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         internal Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
@@ -194,7 +190,6 @@ namespace UnityEngine
         }
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public Transform FindChild(string name) => children.FirstOrDefault(c => c.name == name);
         internal IEnumerable<Transform> Children => children;

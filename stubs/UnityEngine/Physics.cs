@@ -9,9 +9,7 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        None = 0, FreezeAll = 126
     }
 
     public enum ForceMode { Force }
@@ -66,10 +64,16 @@ namespace UnityEngine
         public float steerAngle;
         public float rpm;
 
+        // Casts down from the wheel's centre over suspension travel plus radius; the sideways slip is the
+        // speed of the wheel's body across the wheel.
         public bool GetGroundHit(out WheelHit hit)
         {
             hit = new WheelHit();
-            return false;
+            if (!Physics.Raycast(transform.TransformPoint(center), -transform.up, out var ground, suspensionDistance + radius)) return false;
+            var body = Physics.Body(this);
+            hit.point = ground.point;
+            hit.sidewaysSlip = body ? Vector3.Dot(body.velocity, transform.right) : 0;
+            return true;
         }
     }
 
@@ -106,7 +110,7 @@ namespace UnityEngine
         static List<BoxCollider> Boxes() => Host.objects.Where(g => g.activeInHierarchy)
             .SelectMany(g => g.components.OfType<BoxCollider>()).Where(b => b.enabled && !b.destroyed).ToList();
 
-        static Rigidbody Body(Component c)
+        internal static Rigidbody Body(Component c)
         {
             for (var t = c.transform; t != null; t = t.parent)
                 if (t.rigidbody) return t.rigidbody;

@@ -27,7 +27,7 @@ namespace UnityEngine
         public const int NeverSleep = -1;
     }
 
-    public enum KeyCode { None, Space, Escape, E }
+    public enum KeyCode { Space, Escape, E }
     public enum TouchPhase { Began, Moved, Stationary, Ended }
     public enum RuntimePlatform { Android, WindowsEditor }
 

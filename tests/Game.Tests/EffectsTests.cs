@@ -121,7 +121,7 @@ public class EffectsTests : Harness
     }
 
     [Fact]
-    public void E5_WheelRestsOneRadiusAboveTheGroundOrHangsAndTurnsWithRpm()
+    public void E5_WheelRestsOneRadiusAboveTheGroundOrHangsTurnsWithRpmAndSkidsWhenSliding()
     {
         var ground = new GameObject("Ground");
         ground.AddComponent<BoxCollider>().size = new Vector3(10, 0.8f, 10);
@@ -141,6 +141,18 @@ public class EffectsTests : Harness
         Assert.Equal(10, wheel.RotationValue, 2);
         Host.Run(1);
         Assert.Equal(610, wheel.RotationValue, 1);
+
+        wheel.SlipPrefab = new GameObject("Skid");
+        var body = axle.AddComponent<Rigidbody>();
+        body.isKinematic = true;
+        body.velocity = new Vector3(0, 0, 8);
+        Host.Step();
+        Assert.Null(GameObject.Find("Skid(Clone)"));
+        body.velocity = new Vector3(3, 0, 8);
+        Host.Step();
+        var skid = GameObject.Find("Skid(Clone)").transform.position;
+        Assert.Equal(0, skid.x, 3);
+        Assert.Equal(0.4f, skid.y, 3);
 
         axle.transform.position = new Vector3(20, 1, 0);
         Host.Step();
@@ -167,27 +179,23 @@ public class EffectsTests : Harness
     }
 
     [Fact]
-    public void E6_OverlayCoversTheScreenAndClearsOnlyWhenItStartsFaint()
+    public void E6_OverlayCoversTheScreenClearsAndThenStopsFading()
     {
-        var faint = new GameObject("Faint");
-        faint.SetActive(false);
-        faint.AddComponent<GUITexture>().color = new Color(0, 0, 0, 0.1f);
-        faint.AddComponent<fader>();
-        var dark = new GameObject("Dark");
-        dark.SetActive(false);
-        dark.AddComponent<GUITexture>().color = new Color(0, 0, 0, 0.5f);
-        dark.AddComponent<fader>();
-        faint.SetActive(true);
-        dark.SetActive(true);
+        var overlay = new GameObject("Overlay");
+        overlay.SetActive(false);
+        overlay.AddComponent<GUITexture>().color = Color.black;
+        overlay.AddComponent<fader>();
+        overlay.SetActive(true);
 
-        Assert.Equal(1280, faint.guiTexture.pixelInset.width);
-        Assert.Equal(720, faint.guiTexture.pixelInset.height);
+        Assert.Equal(1280, overlay.guiTexture.pixelInset.width);
+        Assert.Equal(720, overlay.guiTexture.pixelInset.height);
         Host.Step(2);
-        Assert.Equal(Color.clear, faint.guiTexture.color);
-        Assert.Equal(0.5f + 0.5f * 0.025f, dark.guiTexture.color.a, 4);
-        Host.Run(1);
-        Assert.Equal(Color.clear, faint.guiTexture.color);
-        Assert.InRange(dark.guiTexture.color.a, 0.75f, 1);
+        Assert.Equal(0.975f, overlay.guiTexture.color.a, 4);
+        Assert.True(Host.RunUntil(() => overlay.guiTexture.color.a == 0, 1.2f));
+        Assert.Equal(Color.clear, overlay.guiTexture.color);
+        overlay.guiTexture.color = Color.black;
+        Host.Step();
+        Assert.Equal(Color.black, overlay.guiTexture.color);
     }
 
     [Fact]

@@ -141,14 +141,14 @@ public class MainMenuTests : Harness
         Click("Facebook", Menu.facebook);
         Click("MoreGames", Menu.moreGames);
         Click("Download", Menu.download);
-        Click("PolicePursuit", Menu.vrPolicePursuitFunx);
-        Click("TurboNonVr", Menu.RealTurboNonVrFunx);
+        Click("OtherGame1", Menu.vrPolicePursuitFunx);
+        Click("OtherGame2", Menu.RealTurboNonVrFunx);
         Click("Share", Menu.Share);
 
         var opened = Host.Logged.Where(l => l.StartsWith("OpenURL: ")).ToList();
         Assert.Equal(5, opened.Count);
         Assert.Equal("OpenURL: https://www.facebook.com/examplestudio", opened[0]);
-        Assert.Contains(Host.Logged, l => l.StartsWith("share: Real Turbo Racing VR https://"));
+        Assert.Contains(Host.Logged, l => l.StartsWith("share: ") && l.EndsWith("?id=com.example.app2"));
     }
 
     [Fact]

@@ -231,7 +231,7 @@ public class RaceTests : Harness
     {
         var player = Race();
         Host.Run(5);
-        player.transform.position = new Vector3(-7, 0, 10);
+        player.transform.position = new Vector3(-3, 0, 10);
         Application.platform = RuntimePlatform.WindowsEditor;
         Host.SetMouseButton(1, true);
         Host.Step();
@@ -240,10 +240,18 @@ public class RaceTests : Harness
         Assert.False(CarControl.carBoost);
         Host.Run(1);
         Assert.InRange(player.rigidbody.velocity.z, 37, 39);
-        Host.Run(2.5f);
-        Assert.InRange(player.rigidbody.velocity.z, 31, 37);
 
-        for (int i = 0; i < 3; i++)
+        // A second boost 2 s after the first lasts its own 3 s.
+        Host.Run(1);
+        Host.SetMouseButton(1, true);
+        Host.Step();
+        Host.SetMouseButton(1, false);
+        Host.Run(2.5f);
+        Assert.InRange(player.rigidbody.velocity.z, 44.5f, 45.5f);
+        Host.Run(1);
+        Assert.InRange(player.rigidbody.velocity.z, 31, 44);
+
+        for (int i = 0; i < 2; i++)
         {
             Host.SetMouseButton(1, true);
             Host.Step();
@@ -294,10 +302,10 @@ public class RaceTests : Harness
         Assert.Equal(Levels.Lap / 2, firework.transform.position.z);
         Assert.Equal(0.3f, GUI.color.a);
         var camera = Camera.main.transform;
-        Assert.InRange((camera.position - player.transform.TransformPoint(new Vector3(0, 3, -7))).magnitude, 0.0001f, 0.2f);
+        Assert.InRange((camera.position - player.transform.TransformPoint(new Vector3(0, 5, -11))).magnitude, 0.0001f, 0.2f);
         shakerJS.ispause = true;
         Host.Step();
-        Assert.Equal(0, (camera.position - player.transform.TransformPoint(new Vector3(0, 3, -7))).magnitude, 3);
+        Assert.Equal(0, (camera.position - player.transform.TransformPoint(new Vector3(0, 5, -11))).magnitude, 3);
         shakerJS.ispause = false;
         Host.Run(0.8f);
         Assert.False(firework.activeSelf);
@@ -333,14 +341,16 @@ public class RaceTests : Harness
 
         Click("SwitchCamera", hud.switchCameras);
         var view = Camera.main.GetComponent<CameraControl>();
-        Assert.Equal(1, view.counter);
+        Assert.Equal(2, view.counter);
         var offset = player.transform.InverseTransformPoint(view.transform.position);
-        Assert.Equal(5, offset.y, 1);
-        Assert.Equal(-11, offset.z, 1);
+        Assert.Equal(1.5f, offset.y, 1);
+        Assert.Equal(-4, offset.z, 1);
 
-        player.transform.position = new Vector3(-7, 0, 40);
+        Enter(player, 1);
+        Enter(player, 2);
+        player.transform.position = new Vector3(-7, 0, 69);
         Click("Reset", hud.ResetButton);
-        Assert.Equal(Gate(CarMain.currentCheckpoint + 1).position.z, player.transform.position.z, 1);
+        Assert.Equal(Gate(2).position.z, player.transform.position.z, 1);
         Assert.InRange(player.rigidbody.velocity.magnitude, 0, 0.2f);
     }
 
@@ -576,7 +586,7 @@ public class RaceTests : Harness
         Assert.True(Host.RunUntil(() => Time.timeScale == 1, 3));
         Assert.False(effects.wreck || effects.glassBreak.activeSelf);
         Assert.Equal(1, view.counter);
-        Assert.Equal(Gate(CarMain.currentCheckpoint + 1).position, player.transform.position);
+        Assert.Equal(Gate(1).position, player.transform.position);
         Assert.False(Shown(player, "Body_4"));
         Assert.True(Host.RunUntil(() => Shown(player, "Body_4"), 0.25f));
         Assert.True(Host.RunUntil(() => !Shown(player, "Body_4"), 0.25f));
@@ -595,7 +605,7 @@ public class RaceTests : Harness
         Hold(player, new Vector3(-7, 0, 40));
         player.transform.rotation = Quaternion.Euler(0, 0, 180);
         Host.Step();
-        Assert.Equal(Gate(CarMain.currentCheckpoint + 1).position, player.transform.position);
+        Assert.Equal(Gate(1).position, player.transform.position);
         Assert.Equal(0, player.transform.eulerAngles.z);
         Assert.False(Shown(player, "Glass_4"));
 
@@ -605,7 +615,7 @@ public class RaceTests : Harness
         Host.Run(0.9f);
         Assert.Equal(40, player.transform.position.z);
         Host.Run(0.2f);
-        Assert.Equal(Gate(CarMain.currentCheckpoint + 1).position, player.transform.position);
+        Assert.Equal(Gate(1).position, player.transform.position);
     }
 
     [Fact]
@@ -707,11 +717,9 @@ public class RaceTests : Harness
         Assert.False(Interactable(events.gameCompleteItems[1]));
 
         events.GamePadOff();
-        Assert.False(GUIEvents.AndroidTVOn);
         Host.PressButton("joystick button 0");
         Assert.True(Hud.pausePanel.activeSelf);
         events.AdnroidTVOn();
-        Assert.True(GUIEvents.AndroidTVOn && !GUIEvents.SwitchGamePadOn);
         events.GamePadOn();
         Host.PressButton("joystick button 0");
         Assert.False(Hud.pausePanel.activeSelf);

@@ -418,7 +418,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void GamepadConfirmsOneScreenAtATimeAndTouchTakesOverWithoutAPad()
+    public void GamepadConfirmsOneScreenAtATimeTouchTakesOverWithoutAPadAndAConfirmedLevelLoads()
     {
         Host.SetJoysticks("pad");
         var cs = Showroom();
@@ -435,15 +435,8 @@ public class CarSelectionTests : Harness
         Host.SetJoysticks();
         Host.Step();
         Assert.All(events.level1Items, b => Assert.True(Interactable(b)));
-    }
 
-    [Fact]
-    public void GamepadConfirmsALevelAndTheTrackLoadsWithItsMission()
-    {
         Host.SetJoysticks("pad");
-        var cs = Showroom();
-        Host.PressButton("joystick button 0");
-        Host.PressButton("joystick button 0");
         Host.Run(1.5f);
         Host.PressButton("joystick button 0");
         Assert.True(cs.InsertPanel.activeSelf);

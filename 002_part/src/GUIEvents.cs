@@ -190,8 +190,8 @@ public class GUIEvents : MonoBehaviour
     }
 
     /// <summary>
-    /// With both flags false, the non-editor gamepad branches are skipped and the buttons keep
-    /// whatever interactable state they last had.
+    /// With both flags false, the non-editor gamepad navigation is skipped and every button is
+    /// made interactable for touch.
     /// </summary>
     public void GamePadOff()
     {
@@ -1145,11 +1145,11 @@ public class GUIEvents : MonoBehaviour
         {
             // On the device path, the main menu is navigated only when the player picked gamepad
             // mode.
-            if (Application.loadedLevelName.Contains("MainMenu")&& SwitchGamePadOn)
+            if (Application.loadedLevelName.Contains("MainMenu"))
             {
-                // MainMenu.gamepadConnected is maintained by MainMenu. When it is false, the else
-                // branch below makes every button tappable.
-                if (MainMenu.gamepadConnected)
+                // MainMenu.gamepadConnected is maintained by MainMenu. When it is false, or gamepad
+                // mode is off, the else branch below makes every button tappable.
+                if (MainMenu.gamepadConnected && SwitchGamePadOn)
                 {
                     if (MainMenuPanel.activeInHierarchy && !Settings.activeInHierarchy && !Quit.activeInHierarchy)
                     {
@@ -1458,9 +1458,9 @@ public class GUIEvents : MonoBehaviour
             }
             // Same car, track and level flow as the editor path, gated on gamepad mode and
             // CarSelection.gamepadConnected.
-            if (Application.loadedLevelName.Contains("CarSelection")&& SwitchGamePadOn)
+            if (Application.loadedLevelName.Contains("CarSelection"))
             {
-                if (CarSelection.gamepadConnected)
+                if (CarSelection.gamepadConnected && SwitchGamePadOn)
                 {
                     if (carshop.activeInHierarchy && !track1select.activeInHierarchy)
                     {
@@ -1760,9 +1760,7 @@ public class GUIEvents : MonoBehaviour
             {
                 // Race-scene screens are navigated only in gamepad mode with
                 // SimpleGUI.gamepadConnected.
-                if (SwitchGamePadOn)
-                {
-                     if (SimpleGUI.gamepadConnected)
+                     if (SimpleGUI.gamepadConnected && SwitchGamePadOn)
                     {
                         if (pause.activeInHierarchy)
                         {
@@ -2044,7 +2042,6 @@ public class GUIEvents : MonoBehaviour
                             gameCompleteItems[i].GetComponent<Button>().interactable = true;
                         }
                     }
-                }
             }
         }
     }

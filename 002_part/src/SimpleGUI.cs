@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -237,10 +238,7 @@ public class SimpleGUI : MonoBehaviour {
 		// Place starts at 1 and gains one for every rival ahead: a rival with a higher checkpoint,
 		// or one on the same checkpoint with the player behind it (negative local z). With five
 		// rivals the range is 1 to 6.
-		if(playerScript.checkPoint!=6)
-		{
-			position=1;
-		}
+		position=1;
 		// Each allCars/allCars2 entry is paired with a fixed carObjects index (0, 3, 4, 1, 2);
 		// keep that mapping if the inspector arrays are reordered.
 		if(playerScript.checkPoint !=allCars[0].checkPoint)
@@ -357,10 +355,9 @@ public class SimpleGUI : MonoBehaviour {
             }
             else if (PlayerPrefs.GetString("GamepadControl") == "True")
             {
-                // GetButton fires every frame the button is held, so holding it advances
-                // switchCounter each frame, unlike the tap path which reacts only on
-                // TouchPhase.Began.
-                if (Input.GetButton("joystick button 0") && !CarControl.groundhit)
+                // Like the tap path, which reacts only on TouchPhase.Began, a held button advances
+                // switchCounter once per press.
+                if (Input.GetButtonDown("joystick button 0") && !CarControl.groundhit)
                 {
                     CarControl.switchCounter++;
                     if (CarControl.switchCounter > 3)
@@ -415,7 +412,7 @@ public class SimpleGUI : MonoBehaviour {
 		}
 
 		// Mission 5 ends with GameOver once the lap is finished and health is at or below 99.
-		if(carcontrol_Script.currentHealth <=99f && PlayerPrefs.GetInt("Mission")==5 && playerScript.lapFinished==true)
+		if(carcontrol_Script.currentHealth <=99f && PlayerPrefs.GetInt("Mission")==5 && playerScript.lapFinished==true && !levelFailed)
 		{
 			print("Game Over");
 			GameOver();
@@ -692,8 +689,8 @@ public class SimpleGUI : MonoBehaviour {
 		CarMain.stopContols=true;
 	}
 	/// <summary>
-	/// Time scale 0 freezes the scene; Invoke still runs on scaled time, so loadLevelAgain waits
-	/// until time resumes.
+	/// Time scale 0 freezes the scene; Invoke runs on scaled time and would never fire, so
+	/// loadLevelAgain waits on real time.
 	/// </summary>
 	private void GameOver()
 	{
@@ -707,7 +704,14 @@ public class SimpleGUI : MonoBehaviour {
 		ShowGameStats ();
 		levelFailed=true;
 		CarMain.stopContols=true;
-		Invoke ("loadLevelAgain",1f);
+		StartCoroutine(loadLevelAgainRealtime(1f));
+	}
+	IEnumerator loadLevelAgainRealtime(float delay)
+	{
+		float end = Time.realtimeSinceStartup + delay;
+		while (Time.realtimeSinceStartup < end)
+			yield return null;
+		loadLevelAgain();
 	}
 	/// <summary>
 	/// Pause shows its own stats panel in addition to filling the normal stats texts.

@@ -18,7 +18,9 @@ public class SmoothFollowCSharp : MonoBehaviour {
 	/// </summary>
 	void Start () 
 	{
-		target = GameObject.FindGameObjectWithTag ("playerControl").transform;
+		GameObject player = GameObject.FindGameObjectWithTag ("playerControl");
+		if (player)
+			target = player.transform;
 	}
 	/// <summary>
 	/// LateUpdate runs after the target has moved this frame, so the camera does not lag a frame.

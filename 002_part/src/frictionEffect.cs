@@ -131,6 +131,7 @@ public class frictionEffect : MonoBehaviour
                 if (timer_carStuck > 1.0f)
                 {
                     carmain_Script.Reset();
+                    timer_carStuck = 0.0f;
                 }
             }
             else

@@ -123,6 +123,7 @@ namespace UnityEngine
         {
             Time.deltaTime = Time.timeScale / 60f;
             Time.timeSinceLevelLoad += Time.deltaTime;
+            Time.realtimeSinceStartup += 1 / 60f;
             var live = LiveBehaviours();
             foreach (var m in live)
                 if (!m.started && m.enabled && m.live)

@@ -13,6 +13,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
         public static float timeSinceLevelLoad { get; internal set; }
+        public static float realtimeSinceStartup { get; internal set; }
     }
 
     public static class Screen

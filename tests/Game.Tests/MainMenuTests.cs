@@ -250,6 +250,11 @@ public class MainMenuTests : Harness
         Axis(1);
         Host.PressButton("joystick button 0");
         Assert.Equal("False", PlayerPrefs.GetString("SoundOn"));
+        events.GamePadOff();
+        Host.Step();
+        Assert.True(Interactable(events.SettingsItems[0]));
+        events.GamePadOn();
+        Host.Step();
 
         Host.SetJoysticks();
         Host.Step();

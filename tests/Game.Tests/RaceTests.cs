@@ -266,7 +266,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R6_TapsOnTheBoostCornerAndAHeldPadButtonBoost()
+    public void R6_TapsOnTheBoostCornerAndAPadPressBoostOnce()
     {
         Race();
         PlayerPrefs.SetString("tapControl", "True");
@@ -284,7 +284,7 @@ public class RaceTests : Harness
         PlayerPrefs.SetString("GamepadControl", "True");
         Host.HoldButton("joystick button 0");
         Host.Step(2);
-        Assert.Equal(3, CarControl.switchCounter);
+        Assert.Equal(2, CarControl.switchCounter);
     }
 
     [Fact]
@@ -369,6 +369,12 @@ public class RaceTests : Harness
         Assert.False(effects.check4 || effects.check5);
         Assert.False(effects.lapFinished);
         Assert.True(player.GetComponent<CarControl>().enabled);
+        AI_Script.stopCarbool = true;
+        var rival = Hud.carObjects[0];
+        rival.GetComponent<AI_Script>().checkPoint = 6;
+        rival.transform.position = player.transform.position + new Vector3(14, 0, 10);
+        Host.Step(3);
+        Assert.Equal("2", Hud.playerpos_right.text);
     }
 
     [Fact]
@@ -472,8 +478,9 @@ public class RaceTests : Harness
         Assert.Equal(0, AudioListener.volume);
         Assert.True(Hud.levelFailPanel.activeSelf);
         Assert.True(Hud.playerposText.activeSelf);
-        Host.Run(2);
+        Host.Run(0.9f);
         Assert.Equal("Track1", Application.loadedLevelName);
+        Assert.True(Host.RunUntil(() => Application.loadedLevelName == "AdScene", 0.2f));
     }
 
     [Fact]
@@ -719,8 +726,10 @@ public class RaceTests : Harness
         events.GamePadOff();
         Host.PressButton("joystick button 0");
         Assert.True(Hud.pausePanel.activeSelf);
+        Assert.All(events.pauseItems, b => Assert.True(Interactable(b)));
         events.AdnroidTVOn();
         events.GamePadOn();
+        for (int i = 0; i < 3; i++) Axis(1);
         Host.PressButton("joystick button 0");
         Assert.False(Hud.pausePanel.activeSelf);
 

@@ -253,8 +253,6 @@ public class MainMenuTests : Harness
         events.GamePadOff();
         Host.Step();
         Assert.True(Interactable(events.SettingsItems[0]));
-        events.GamePadOn();
-        Host.Step();
 
         Host.SetJoysticks();
         Host.Step();

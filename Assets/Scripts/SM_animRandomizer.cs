@@ -16,9 +16,9 @@ public class SM_animRandomizer : MonoBehaviour
     {
         // The integer Range excludes its maximum, so the index stays within the array; an empty
         // animList throws.
-        float animNum = Mathf.Round((float)UnityEngine.Random.Range(0, animList.Length));
+        float animNum = Mathf.Round(UnityEngine.Random.Range(0, animList.Length));
         actualAnim = animList[(int)animNum];
         animation.Play(actualAnim.name);
-        animation[actualAnim.name].speed = (float)UnityEngine.Random.Range(minSpeed, maxSpeed);
+        animation[actualAnim.name].speed = UnityEngine.Random.Range(minSpeed, maxSpeed);
     }
 }

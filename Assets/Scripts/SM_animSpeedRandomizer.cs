@@ -13,6 +13,6 @@ public class SM_animSpeedRandomizer : MonoBehaviour
     public virtual void Start()
     {
         // Needs an Animation component with a default clip assigned.
-        animation[animation.clip.name].speed = (float)UnityEngine.Random.Range(minSpeed, maxSpeed);
+        animation[animation.clip.name].speed = UnityEngine.Random.Range(minSpeed, maxSpeed);
     }
 }

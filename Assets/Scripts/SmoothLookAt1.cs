@@ -44,8 +44,8 @@ public class SmoothLookAt1 : MonoBehaviour
         if (rigidbody)
             rigidbody.freezeRotation = true;
 
-        // -1 is SleepTimeout.NeverSleep, so the screen stays on during play.
-        Screen.sleepTimeout = (-1);
+        // The screen stays on during play.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     public virtual void Update()

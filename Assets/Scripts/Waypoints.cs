@@ -4,12 +4,12 @@ using UnityEngine;
 [Serializable]
 public class Waypoints : MonoBehaviour
 {
-    private GameObject playerTransform;
+    private GameObject mainObject;
 
     // Use this for initialization
     public virtual void Start()
     {
-        playerTransform = GameObject.Find("Main");
+        mainObject = GameObject.Find("Main");
     }
 
     // Update is called once per frame
@@ -25,10 +25,10 @@ public class Waypoints : MonoBehaviour
             print("here");
             // Only the checkpoint the car is expected at counts; triggers passed out of order are
             // ignored.
-            if (transform == ((CarMain)playerTransform.GetComponent(typeof(CarMain))).checkPointArray[CarMain.currentCheckpoint].transform)
+            if (transform == mainObject.GetComponent<CarMain>().checkPointArray[CarMain.currentCheckpoint].transform)
             {
                 print("hi");
-                if (CarMain.currentCheckpoint + 1 < ((CarMain)playerTransform.GetComponent(typeof(CarMain))).checkPointArray.Length)
+                if (CarMain.currentCheckpoint + 1 < mainObject.GetComponent<CarMain>().checkPointArray.Length)
                 {
 
                     // A lap is counted when leaving checkpoint 0.

@@ -36,7 +36,7 @@ public class cameraAnimate : MonoBehaviour
         if (PlayerPrefs.GetString("orangeCarControl") == "True")  
         {
   		    control1.SetActive(true);  
-              ((Rigidbody) control1.transform.GetChild(1).GetComponent(typeof(Rigidbody))).constraints = RigidbodyConstraints.FreezeAll;
+              control1.transform.GetChild(1).GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
 		    control2.SetActive(false);
 		    control3.SetActive(false);
 		    control4.SetActive(false);
@@ -44,7 +44,7 @@ public class cameraAnimate : MonoBehaviour
         else if (PlayerPrefs.GetString("blueCarControl") == "True")
         {
 		    control2.SetActive(true);         
-              ((Rigidbody) control2.transform.GetChild(1).GetComponent(typeof(Rigidbody))).constraints = RigidbodyConstraints.FreezeAll;
+              control2.transform.GetChild(1).GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
 		    control1.SetActive(false);
 		    control3.SetActive(false);
 		    control4.SetActive(false);
@@ -52,7 +52,7 @@ public class cameraAnimate : MonoBehaviour
         else if (PlayerPrefs.GetString("mclarenCarControl") == "True")
         {
             control4.SetActive(true);
-            ((Rigidbody) control4.GetComponent(typeof(Rigidbody))).constraints = RigidbodyConstraints.FreezeAll;
+            control4.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
             control1.SetActive(false);
             control2.SetActive(false);
             control3.SetActive(false);
@@ -61,7 +61,7 @@ public class cameraAnimate : MonoBehaviour
         else if (PlayerPrefs.GetString("yellowCarControl") == "True")
         {
             control3.SetActive(true);
-            ((Rigidbody) control3.transform.GetChild(0).GetComponent(typeof(Rigidbody))).constraints = RigidbodyConstraints.FreezeAll;
+            control3.transform.GetChild(0).GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
             control1.SetActive(false);
             control2.SetActive(false);
             control4.SetActive(false);
@@ -70,9 +70,9 @@ public class cameraAnimate : MonoBehaviour
         // active object carries the tag.
         player = GameObject.FindGameObjectWithTag("playerControl").transform;
         for (var i = 0; i < OpponentCars.Length; i++)
-            AIScript[i] = (AI_Script) OpponentCars[i].GetComponent(typeof(AI_Script));
+            AIScript[i] = OpponentCars[i].GetComponent<AI_Script>();
         for (var j = 0; j < OpponentCars2.Length; j++)
-            AIScript1[j] = (AI_Script1) OpponentCars2[j].GetComponent(typeof(AI_Script1));
+            AIScript1[j] = OpponentCars2[j].GetComponent<AI_Script1>();
           manager = AdsManager.SharedObject();
     }
 
@@ -177,17 +177,12 @@ public class cameraAnimate : MonoBehaviour
         // Both the fader object and its faderScreen and GUITexture components are switched off, so
         // the fade stays hidden even if something turns the object back on.
         fader.SetActive(false);
-        ((faderScreen)fader.GetComponent(typeof(faderScreen))).enabled = false;
-        ((GUITexture)fader.GetComponent(typeof(GUITexture))).enabled = false;
+        fader.GetComponent<faderScreen>().enabled = false;
+        fader.GetComponent<GUITexture>().enabled = false;
         // Deactivating this object stops its Update and cancels its pending Invoke calls, so no
         // camera clip or fader step from the intro can run after a skip.
         gameObject.SetActive(false);
         enabled = false;
           skipbtn.SetActive(false);
-    }
-
-    public virtual void Main()
-    {
-
     }
 }

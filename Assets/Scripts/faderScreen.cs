@@ -29,13 +29,13 @@ public class faderScreen : MonoBehaviour
         // throws.
         for (i = 0; i < OpponentCars.Length; i++)
         {
-            AIScript[i] = (AI_Script)OpponentCars[i].GetComponent(typeof(AI_Script));
+            AIScript[i] = OpponentCars[i].GetComponent<AI_Script>();
         }
 
         int j;
         for (j = 0; j < OpponentCars2.Length; j++)
         {
-            AIScript1[j] = (AI_Script1)OpponentCars2[j].GetComponent(typeof(AI_Script1));
+            AIScript1[j] = OpponentCars2[j].GetComponent<AI_Script1>();
         }
         startToFade = false;
         counter = 0;
@@ -79,7 +79,7 @@ public class faderScreen : MonoBehaviour
             if (counter == 0)
             {
                 startToFade = false;
-                ((cameraAnimate)cam.GetComponent(typeof(cameraAnimate))).playCamera4();
+                cam.playCamera4();
                 guiTexture.color = Color.clear;
                 // Disabling stops Update until the object is enabled again.
                 gameObject.SetActive(false);
@@ -89,7 +89,7 @@ public class faderScreen : MonoBehaviour
             else if (counter == 1)
             {
                 startToFade = false;
-                ((cameraAnimate)cam.GetComponent(typeof(cameraAnimate))).playCamera5();
+                cam.playCamera5();
                 guiTexture.color = Color.clear;
                 gameObject.SetActive(false);
                 counter++;
@@ -98,7 +98,7 @@ public class faderScreen : MonoBehaviour
             else if (counter == 2)
             {
                 startToFade = false;
-                ((cameraAnimate)cam.GetComponent(typeof(cameraAnimate))).playCamera2();
+                cam.playCamera2();
                 guiTexture.color = Color.clear;
                 gameObject.SetActive(false);
                 counter++;

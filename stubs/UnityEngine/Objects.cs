@@ -66,7 +66,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -96,7 +95,6 @@ namespace UnityEngine
         public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
 
         public Renderer renderer => gameObject.renderer;
         public Animation animation => gameObject.animation;

@@ -9,7 +9,7 @@ public class CarSelection : MonoBehaviour {
     public GameObject nextbtn;
     public static int carcounter = 1;
 
-    private bool carSelection, trackSelection, levelselection, car1, car2, car3, car4, loading, ishelpScreen;
+    private bool carSelection, trackSelection, levelselection, loading, ishelpScreen;
 
     public int carNum = 0;
     private AsyncOperation async = null;
@@ -28,7 +28,6 @@ public class CarSelection : MonoBehaviour {
     public GameObject car1specs, car2specs, car3specs, car4specs, car5specs;
     public GameObject next_carbtn, prev_carbtn;
     public GameObject cashTag_top;
-    private hoMove homoveScript;
     public GameObject glowindicator;
     public Image level2Poitner;
     public Image level3Poitner;
@@ -113,8 +112,8 @@ public class CarSelection : MonoBehaviour {
         buyBtn.SetActive(false);
         selectmode = false;
 
-        // Mission is reset to 1 every time this screen opens. The check at 162 therefore always
-        // passes and level 1 starts highlighted.
+        // Mission is reset to 1 every time this screen opens. The Mission check below therefore
+        // always passes and level 1 starts highlighted.
         PlayerPrefs.SetInt("Mission", 1);
         PlayerPrefs.Save();
 
@@ -185,7 +184,7 @@ public class CarSelection : MonoBehaviour {
 
         for (int i = 0; i < levelbtn_colors.Length; i++)
         {
-            levelbtn_colors[i].GetComponent<Image>().color = Color.white;
+            levelbtn_colors[i].color = Color.white;
             levelbtn_colors[i].transform.GetChild(0).gameObject.SetActive(false);
         }
 
@@ -224,11 +223,11 @@ public class CarSelection : MonoBehaviour {
 
         // Cars flagged as leaving move forward at 11 units per second in their parent's local
         // space. The flags are cleared 4 s after they are set, so each car travels about 44 units.
-        if (movewhitecar_Now) whiteCar.transform.parent.transform.Translate(Vector3.forward * 11 * Time.deltaTime);
-        if (moveorangecar_Now) orangeCar.transform.parent.transform.Translate(Vector3.forward * 11 * Time.deltaTime);
-        if (movebluecar_Now) blueCar.transform.parent.transform.Translate(Vector3.forward * 11 * Time.deltaTime);
-        if (movemclarencar_Now) mclarenCar.transform.parent.transform.Translate(Vector3.forward * 11 * Time.deltaTime);
-        if (moveyellocar_Now) yellowCar.transform.parent.transform.Translate(Vector3.forward * 11 * Time.deltaTime);
+        if (movewhitecar_Now) whiteCar.transform.parent.Translate(Vector3.forward * 11 * Time.deltaTime);
+        if (moveorangecar_Now) orangeCar.transform.parent.Translate(Vector3.forward * 11 * Time.deltaTime);
+        if (movebluecar_Now) blueCar.transform.parent.Translate(Vector3.forward * 11 * Time.deltaTime);
+        if (movemclarencar_Now) mclarenCar.transform.parent.Translate(Vector3.forward * 11 * Time.deltaTime);
+        if (moveyellocar_Now) yellowCar.transform.parent.Translate(Vector3.forward * 11 * Time.deltaTime);
 
         // While car 1 is active and movecar1 is set, the camera eases 5% of the way per frame
         // toward a fixed viewpoint. The step is per frame, so the speed depends on frame rate.
@@ -252,7 +251,7 @@ public class CarSelection : MonoBehaviour {
         if (async != null)
         {
             progressbar.fillAmount = async.progress;
-            progress.text = (Mathf.RoundToInt(async.progress * 100) + "%").ToString();
+            progress.text = Mathf.RoundToInt(async.progress * 100) + "%";
         }
 
         // The arrow buttons respect the 1..5 car range. The next button is hidden on car 5 and the
@@ -349,7 +348,7 @@ public class CarSelection : MonoBehaviour {
         // MoveCar2..MoveCar5 is the real price. For example "$10000" becomes "10000" after the "$"
         // and "," are stripped, and then 10000 as an int. On the default car the label is "" and
         // int.Parse throws.
-        price = carPrice.text.ToString();
+        price = carPrice.text;
 
         price = price.Replace("$", string.Empty);
         price = price.Replace(",", string.Empty);
@@ -1245,7 +1244,7 @@ public class CarSelection : MonoBehaviour {
                    
                     for (int i = 0; i < levelbtn_colors.Length; i++)
                     {
-                        levelbtn_colors[i].GetComponent<Image>().color = Color.white;
+                        levelbtn_colors[i].color = Color.white;
                         levelbtn_colors[i].transform.GetChild(0).gameObject.SetActive(false);
                     }
 
@@ -1358,7 +1357,7 @@ public class CarSelection : MonoBehaviour {
     /// </summary>
     void playtrackAnims()
     {
-        tracks[0].transform.localPosition = new Vector3(0, 0, 0);
+        tracks[0].transform.localPosition = Vector3.zero;
         tracks[1].transform.localPosition = new Vector3(1226, 0, 0);
         tracks[2].transform.localPosition = new Vector3(1226, 0, 0);
         trackPointers[0].GetComponent<Image>().sprite = yellow_pointer;
@@ -1523,7 +1522,7 @@ public class CarSelection : MonoBehaviour {
 
     public void origscale(int index)
     {
-        levelbtn_colors[index].transform.localScale = new Vector3(1.00f, 1.00f, 1.00f);
+        levelbtn_colors[index].transform.localScale = Vector3.one;
     }
 
     /// <summary>
@@ -1538,7 +1537,7 @@ public class CarSelection : MonoBehaviour {
         {
             // A local x of exactly 0.5 blocks the slide. Float equality means any other position,
             // however close, allows it.
-            if (levelbtn_colors[index].transform.parent.transform.localPosition.x != 0.5 && moveleft == true)
+            if (levelbtn_colors[index].transform.parent.localPosition.x != 0.5 && moveleft == true)
             {
 
                 levelbtn_colors[index].transform.parent.animation.Play("moveleft_LevelSlider", PlayMode.StopAll);
@@ -1550,7 +1549,7 @@ public class CarSelection : MonoBehaviour {
 
         if (index == 1)
         {
-            if (levelbtn_colors[index].transform.parent.transform.localPosition.x != 0.5 && moveright == true)
+            if (levelbtn_colors[index].transform.parent.localPosition.x != 0.5 && moveright == true)
             {
 
                 levelbtn_colors[index].transform.parent.animation.Play("moveright_LevelSlider", PlayMode.StopAll);

@@ -29,7 +29,6 @@ public class MainMenu : MonoBehaviour {
 	string levelName; 
 	public AudioClip buttonClick;
 	bool loading;
-	Vector3 temp;
 	public Text scoreText;
 	
 	public UnityEngine.UI.Image tapbtn;

@@ -45,11 +45,9 @@ public class SimpleGUI : MonoBehaviour {
 	public static int playerPosition;
 	 private AdsManager manager;
 	private bool showOnce=true;
-    private bool bundlePurchased;
 	public Image bluetoothTex;
 	public Sprite color_bluetooth;
 	public GameObject player_bodyColorWhite;
-	private bool hasGamepad;
 
 
 	public static SimpleGUI selfInstance;

@@ -24,7 +24,6 @@ public class SmoothLookAt1 : MonoBehaviour
     public bool right;
     public bool upperLeft;
     public bool upperRight;
-    private bool leftToRight;
     public float timer = 30;
     public Matrix4x4 calibrationMatrix;
 
@@ -99,7 +98,7 @@ public class SmoothLookAt1 : MonoBehaviour
         // Rotation from the resting gravity direction (0,0,-1) to the current reading; its inverse
         // maps later readings back into that resting frame.
         Quaternion rotateQuaternion = Quaternion.FromToRotation(new Vector3(0.0f, 0.0f, -1.0f), accelerationSnapshot);
-        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, rotateQuaternion, new Vector3(1.0f, 1.0f, 1.0f));
+        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, rotateQuaternion, Vector3.one);
         calibrationMatrix = matrix.inverse;
     }
 

@@ -20,16 +20,13 @@ public class frictionEffect : MonoBehaviour
     public GameObject orgfriction;
     public GameObject orgfriction1;
     public GameObject orgfriction2;
-    bool raycastbool;
     RaycastHit hit;
     bool once;
     bool soundbool;
     bool onetime;
     public int counter;
     public int waypoint;
-    private int random;
     bool frictbool;
-    float carspeed;
     /// <summary>
     /// Static, so one count is shared by every instance of this script. Start sets it back to zero,
     /// so each loaded level begins with no pickups counted.
@@ -38,9 +35,6 @@ public class frictionEffect : MonoBehaviour
     bool changespeed;
     public int count;
     public CarControl carcontrolScript;
-    private Vector3 temp;
-    private Vector3 temprotx;
-    private Vector3 temprotz;
 
     public int checkPoint;
     public bool lapFinished;
@@ -268,7 +262,7 @@ public class frictionEffect : MonoBehaviour
             {
                 // A front wall contact above 5 units/s stops the spin. At 10 or more it also
                 // counts as a wreck.
-                if (transform.rigidbody.velocity.magnitude > 5)
+                if (rigidbody.velocity.magnitude > 5)
                 {
                     if (!rigidbody.isKinematic)
                     {
@@ -279,7 +273,7 @@ public class frictionEffect : MonoBehaviour
 
                 // Example: hitting a wall head-on at 12 units/s plays the glass sound once and
                 // starts the slow-motion wreck.
-                if (transform.rigidbody.velocity.magnitude >= 10)
+                if (rigidbody.velocity.magnitude >= 10)
                 {
                     if (!soundbool)
                     {
@@ -389,7 +383,7 @@ public class frictionEffect : MonoBehaviour
         {
             // Fence crashes below 8 units/s are ignored. At 8 or more they start the wreck. Unlike
             // the front wall case, the sound plays on every such hit.
-            if (transform.rigidbody.velocity.magnitude >= 8)
+            if (rigidbody.velocity.magnitude >= 8)
             {
                 if (PlayerPrefs.GetString("SoundOn") == "True")
                 {
@@ -528,11 +522,11 @@ public class frictionEffect : MonoBehaviour
             }
             // Between 1 and 25 units/s the ramp gives a strong forward push. Above 25 it gives a
             // small backward force instead. Below 1 nothing is applied.
-            if (transform.rigidbody.velocity.magnitude >= 1.0f && transform.rigidbody.velocity.magnitude <= 25.0f)
+            if (rigidbody.velocity.magnitude >= 1.0f && rigidbody.velocity.magnitude <= 25.0f)
             {
                 rigidbody.AddForce(transform.forward * 6000, ForceMode.Force);
             }
-            else if (transform.rigidbody.velocity.magnitude > 25.0f)
+            else if (rigidbody.velocity.magnitude > 25.0f)
             {
                 rigidbody.AddForce(-transform.forward * 70, ForceMode.Force);
             }          

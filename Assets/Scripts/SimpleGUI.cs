@@ -55,7 +55,7 @@ public class SimpleGUI : MonoBehaviour {
 	Color currentBlendColor;
 	Color orangeColor;
 	Color greyColor;
-	Texture2D t;
+	Texture2D tintTexture;
 
 	public Transform[] waypoints;
 	public GameObject gamePlayPanel;
@@ -167,7 +167,7 @@ public class SimpleGUI : MonoBehaviour {
 		player = GameObject.FindGameObjectWithTag ("playerControl");
 		orangeColor = new Color(0.88f, 0.51f, 0.05f, 0.3f);
 		greyColor = new Color (.5f,.5f,.5f,.5f);
-		t = new Texture2D(1, 1);
+		tintTexture = new Texture2D(1, 1);
 		playerScript = player.GetComponent<frictionEffect> ();
 		m_Style.fontSize = (int)(Screen.width * 0.02f);
 		wrongway_Style.fontSize=(int)(Screen.width*0.04f);
@@ -395,7 +395,7 @@ public class SimpleGUI : MonoBehaviour {
 		if (CarControl.nitroboost) {
 			currentBlendColor = orangeColor;
 			GUI.color = currentBlendColor;
-			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), t);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), tintTexture);
 		}
 		if (!CarControl.nitroboost&&!playerScript.wreck)
 			{
@@ -406,7 +406,7 @@ public class SimpleGUI : MonoBehaviour {
 		{
 			currentBlendColor = greyColor;
 			GUI.color = currentBlendColor;
-			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), t);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), tintTexture);
 		}
 
 		// Mission 5 ends with GameOver once the lap is finished and health is at or below 99.

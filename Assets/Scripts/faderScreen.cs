@@ -58,7 +58,7 @@ public class faderScreen : MonoBehaviour
     }
 
 
-    public virtual void FadeToClear()
+    public virtual void FadeToBlack()
     {
         // Lerp the colour of the texture between itself and black at speed.
         guiTexture.color = Color.Lerp(guiTexture.color, Color.black, fadeSpeed * Time.deltaTime);
@@ -71,7 +71,7 @@ public class faderScreen : MonoBehaviour
 
     public virtual void StartScene()
     {
-        FadeToClear();
+        FadeToBlack();
         // counter selects the stage and sets the fade speed for the next one; once it reaches 4,
         // nothing more happens.
         if (guiTexture.color.a >= 0.85f)

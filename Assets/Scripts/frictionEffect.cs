@@ -66,11 +66,11 @@ public class frictionEffect : MonoBehaviour
     /// Only layer 9 is hit by the forward rival probe. Anything on other layers is ignored by that
     /// ray.
     /// </summary>
-    int layerMask = 1 << 9;
+    int opponentLayerMask = 1 << 9;
     /// <summary>
     /// Only layer 8 is hit by the wall, terrain and fence probes.
     /// </summary>
-    int bitMask = 1 << 8;
+    int obstacleLayerMask = 1 << 8;
 
     void Start()
     {
@@ -88,8 +88,8 @@ public class frictionEffect : MonoBehaviour
         nitoCount = 0;
         check1 = check2 = check3 = check4 = check5 = false;
         fencecollided = wreck = false;
-        layerMask = 1 << 9;
-        bitMask = 1 << 8;
+        opponentLayerMask = 1 << 9;
+        obstacleLayerMask = 1 << 8;
         carsound_script = gameObject.GetComponent<CarSound>();
         timer_carStuck = 0.0f;
         playcrowdsound = true;
@@ -133,7 +133,7 @@ public class frictionEffect : MonoBehaviour
         }
 
         /********RAY CAST DESIGN IN FRONT*******/
-        if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), transform.forward, out hit, 4, layerMask))
+        if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), transform.forward, out hit, 4, opponentLayerMask))
         {
 
             // The probes form an else-if chain, so only one runs its branch per frame. A rival
@@ -187,7 +187,7 @@ public class frictionEffect : MonoBehaviour
             }
         }
         /********RAY CAST DESIGN IN RIGHT*******/
-        else if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), transform.right, out hit, 2, bitMask))
+        else if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), transform.right, out hit, 2, obstacleLayerMask))
         {
             // An exact tag match on the right side. The left and front probes use Contains, which
             // also matches longer tags that include "Terrain".
@@ -226,7 +226,7 @@ public class frictionEffect : MonoBehaviour
             }
         }
         /********RAY CAST DESIGN IN LEFT*******/
-        else if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), -transform.right, out hit, 2, bitMask))
+        else if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), -transform.right, out hit, 2, obstacleLayerMask))
         {
             if (hit.collider.tag.Contains("Terrain"))
             {
@@ -256,7 +256,7 @@ public class frictionEffect : MonoBehaviour
                 carcontrolScript.stopShake = true;
             }
         }
-        else if (Physics.Raycast(transform.position + new Vector3(0, 0.8f, 0), transform.forward, out hit, 4, bitMask))
+        else if (Physics.Raycast(transform.position + new Vector3(0, 0.8f, 0), transform.forward, out hit, 4, obstacleLayerMask))
         {
             if (hit.collider.tag.Contains("Terrain"))
             {
@@ -304,7 +304,7 @@ public class frictionEffect : MonoBehaviour
 
         // A separate 25-unit look-ahead that runs every frame, regardless of which probe hit
         // above. Fences show only while one is ahead.
-        if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), transform.forward, out hit, 25, bitMask))
+        if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), transform.forward, out hit, 25, obstacleLayerMask))
         {
             // If the ray hits a layer-8 object that is not a fence, the renderers keep whatever
             // state they had.

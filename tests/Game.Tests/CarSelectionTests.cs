@@ -24,7 +24,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C1_ShowroomStartsWithCashMissionOneMusicAndCarOneBrakingToAStop()
+    public void ShowroomStartsWithCashMissionOneMusicAndCarOneBrakingToAStop()
     {
         PlayerPrefs.SetInt("cashEarned", 700);
         PlayerPrefs.SetInt("Mission", 3);
@@ -54,7 +54,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C2_NextDrivesTheCarOffAndBringsTheNextWithItsSpecsPricePointerAndBuyButton()
+    public void NextDrivesTheCarOffAndBringsTheNextWithItsSpecsPricePointerAndBuyButton()
     {
         var cs = Showroom();
         var orange = cs.orangeCar.transform.parent;
@@ -95,7 +95,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C2_FlaresBrightenAsTheTimerRunsDownAndANewCarRestartsIt()
+    public void FlaresBrightenAsTheTimerRunsDownAndANewCarRestartsIt()
     {
         Load("CarSelection");
         var cs = Shop;
@@ -111,7 +111,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C3_BuyDeductsThePriceAndSavesThePurchaseOrShowsAPanelThatClosesItself()
+    public void BuyDeductsThePriceAndSavesThePurchaseOrShowsAPanelThatClosesItself()
     {
         PlayerPrefs.SetInt("cashEarned", 12000);
         var cs = Showroom();
@@ -138,7 +138,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C4_CommittingACarSavesItsControlKeySpeedAndAccelerationForTheRace()
+    public void CommittingACarSavesItsControlKeySpeedAndAccelerationForTheRace()
     {
         var cs = Showroom();
         Click("Next", cs.gotoTrackSelection_custom);
@@ -153,7 +153,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C4_ALockedCarGoesToBuyAndABoughtOneIsCommitted()
+    public void ALockedCarGoesToBuyAndABoughtOneIsCommitted()
     {
         PlayerPrefs.SetInt("cashEarned", 3000);
         var cs = Showroom();
@@ -174,7 +174,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C5_ModeSelectShowsTheGamepadHelpForAPadAndGoesStraightToTracksForTilt()
+    public void ModeSelectShowsTheGamepadHelpForAPadAndGoesStraightToTracksForTilt()
     {
         var cs = Showroom();
         Click("Next", cs.modeSelectionftn);
@@ -205,7 +205,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C6_TrackCarouselSlidesBetweenThreeTracksAndStopsAtEachEnd()
+    public void TrackCarouselSlidesBetweenThreeTracksAndStopsAtEachEnd()
     {
         var cs = Showroom();
         Click("Next", cs.gotoTrackSelection_custom);
@@ -234,7 +234,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C7_LevelsAppearOneByOneOpenWhenTheLevelBeforeIsClearedElseLocked()
+    public void LevelsAppearOneByOneOpenWhenTheLevelBeforeIsClearedElseLocked()
     {
         PlayerPrefs.SetString("Level1Clear", "True");
         var cs = Showroom();
@@ -263,7 +263,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C7_ALevelSetsItsMissionOnlyWhenUnlockedThenTheInsertScreenLoadsTheTrackWithPercent()
+    public void ALevelSetsItsMissionOnlyWhenUnlockedThenTheInsertScreenLoadsTheTrackWithPercent()
     {
         var cs = Showroom();
         cs.gotoTrackSelection_custom();
@@ -284,7 +284,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C7_LevelButtonsHighlightScaleAndSlideTheListByFocusAndSwipe()
+    public void LevelButtonsHighlightScaleAndSlideTheListByFocusAndSwipe()
     {
         PlayerPrefs.SetString("Level1Clear", "True");
         PlayerPrefs.SetString("Level2Clear", "True");
@@ -331,7 +331,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C8_BackStepsFromLevelsToTracksToModesToCarsToTheMainMenu()
+    public void BackStepsFromLevelsToTracksToModesToCarsToTheMainMenu()
     {
         var cs = Showroom();
         cs.modeSelectionftn();
@@ -358,7 +358,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C8_AfterBackFromTheLevelsALevelIsStillChosenByTouch()
+    public void AfterBackFromTheLevelsALevelIsStillChosenByTouch()
     {
         var cs = Showroom();
         cs.gotoTrackSelection_custom();
@@ -375,7 +375,7 @@ public class CarSelectionTests : Harness
     }
 
     [Fact]
-    public void C9_CashStoreOpensOverTheInsufficientPanelAndBackClosesItFirst()
+    public void CashStoreOpensOverTheInsufficientPanelAndBackClosesItFirst()
     {
         var cs = Showroom();
         NextCarArrives(cs);

@@ -15,7 +15,7 @@ public class EffectsTests : Harness
     }
 
     [Fact]
-    public void E1_RimFaderDimsUVScrollerAccumulatesAndMotorturnWraps()
+    public void RimFaderDimsUVScrollerAccumulatesAndMotorturnWraps()
     {
         var rim = Place<SM_TransRimShaderFader>("Rim", typeof(MeshRenderer));
         var scroller = Place<SM_UVScroller>("Scroller", typeof(MeshRenderer));
@@ -38,7 +38,7 @@ public class EffectsTests : Harness
     }
 
     [Fact]
-    public void E2_RandomizersPlayAListedClipAndSetASpeedWithinTheirRange()
+    public void RandomizersPlayAListedClipAndSetASpeedWithinTheirRange()
     {
         var random = Place<SM_animRandomizer>("Crowd", typeof(Animation));
         random.animList = new[] { new AnimationClip { name = "cheer" }, new AnimationClip { name = "wave" }, new AnimationClip { name = "jump" } };
@@ -56,7 +56,7 @@ public class EffectsTests : Harness
     }
 
     [Fact]
-    public void E3_TimedDestroyRemovesTheObjectAfterItsTime()
+    public void TimedDestroyRemovesTheObjectAfterItsTime()
     {
         var timed = Place<SM_destroyThisTimed>("Smoke");
         timed.destroyTime = 2;
@@ -68,7 +68,7 @@ public class EffectsTests : Harness
     }
 
     [Fact]
-    public void E4_FollowCameraSettlesBehindAndAboveItsTargetAndHoldsWhilePaused()
+    public void FollowCameraSettlesBehindAndAboveItsTargetAndHoldsWhilePaused()
     {
         var target = new GameObject("Car") { tag = "playerControl" };
         target.transform.rotation = Quaternion.Euler(0, 90, 0);
@@ -90,7 +90,7 @@ public class EffectsTests : Harness
     }
 
     [Fact]
-    public void E4_OrbitSwingsAroundItsTargetAndFlipsSideAfterFourSeconds()
+    public void OrbitSwingsAroundItsTargetAndFlipsSideAfterFourSeconds()
     {
         Host.SetAcceleration(new Vector3(0, -1, 0));
         var target = new GameObject("Car");
@@ -121,7 +121,7 @@ public class EffectsTests : Harness
     }
 
     [Fact]
-    public void E5_WheelRestsOneRadiusAboveTheGroundOrHangsTurnsWithRpmAndSkidsWhenSliding()
+    public void WheelRestsOneRadiusAboveTheGroundOrHangsTurnsWithRpmAndSkidsWhenSliding()
     {
         var ground = new GameObject("Ground");
         ground.AddComponent<BoxCollider>().size = new Vector3(10, 0.8f, 10);
@@ -160,7 +160,7 @@ public class EffectsTests : Harness
     }
 
     [Fact]
-    public void E6_ButtonBlinksYellowAndLargerEveryHalfSecond()
+    public void ButtonBlinksYellowAndLargerEveryHalfSecond()
     {
         var blink = Place<changecolor>("Offer", typeof(Image), typeof(RectTransform));
         var image = blink.GetComponent<Image>();
@@ -179,7 +179,7 @@ public class EffectsTests : Harness
     }
 
     [Fact]
-    public void E6_OverlayCoversTheScreenClearsAndThenStopsFading()
+    public void OverlayCoversTheScreenClearsAndThenStopsFading()
     {
         var overlay = new GameObject("Overlay");
         overlay.SetActive(false);
@@ -199,7 +199,7 @@ public class EffectsTests : Harness
     }
 
     [Fact]
-    public void E7_ListenerRegistersItsObjectsName()
+    public void ListenerRegistersItsObjectsName()
     {
         Place<applovinID>("AppLovinListener");
         Host.Step();

@@ -8,7 +8,7 @@ public class MainMenuTests : Harness
     MainMenu Menu => MainMenu.selfInstance;
 
     [Fact]
-    public void M1_StartShowsCashNormalisesPrefsPlaysMusicShowsBannerAndBlinksMail()
+    public void StartShowsCashNormalisesPrefsPlaysMusicShowsBannerAndBlinksMail()
     {
         PlayerPrefs.SetInt("cashEarned", 1500);
         Load("MainMenu");
@@ -29,7 +29,7 @@ public class MainMenuTests : Harness
     }
 
     [Fact]
-    public void M1_SavedMusicAndSoundOffStayOffWithTheirMarks()
+    public void SavedMusicAndSoundOffStayOffWithTheirMarks()
     {
         PlayerPrefs.SetString("MusicOn", "False");
         PlayerPrefs.SetString("SoundOn", "False");
@@ -42,7 +42,7 @@ public class MainMenuTests : Harness
     }
 
     [Fact]
-    public void M2_MusicButtonTogglesTheMusicAndItsSavedChoice()
+    public void MusicButtonTogglesTheMusicAndItsSavedChoice()
     {
         Load("MainMenu");
         Click("Settings", Menu.setting);
@@ -58,7 +58,7 @@ public class MainMenuTests : Harness
     }
 
     [Fact]
-    public void M3_SoundButtonTogglesTheSoundAndClicksOnlyWhenSwitchedOn()
+    public void SoundButtonTogglesTheSoundAndClicksOnlyWhenSwitchedOn()
     {
         Load("MainMenu");
         Click("Settings", Menu.setting);
@@ -75,7 +75,7 @@ public class MainMenuTests : Harness
     }
 
     [Fact]
-    public void M4_SettingsOpenAndCloseAndEscapeClosesThemBeforeAskingToQuit()
+    public void SettingsOpenAndCloseAndEscapeClosesThemBeforeAskingToQuit()
     {
         Load("MainMenu");
         Click("Settings", Menu.setting);
@@ -95,7 +95,7 @@ public class MainMenuTests : Harness
     }
 
     [Fact]
-    public void M5_EscapeAsksToQuitWithAnAdNoReturnsAndYesQuits()
+    public void EscapeAsksToQuitWithAnAdNoReturnsAndYesQuits()
     {
         Load("MainMenu");
         Host.Press(KeyCode.Escape);
@@ -114,7 +114,7 @@ public class MainMenuTests : Harness
     }
 
     [Fact]
-    public void M6_CashStoreAndMailPanelsOpenAndEscapeClosesEach()
+    public void CashStoreAndMailPanelsOpenAndEscapeClosesEach()
     {
         Load("MainMenu");
         Click("CashStore", Menu.cashStoreFtn);
@@ -135,7 +135,7 @@ public class MainMenuTests : Harness
     }
 
     [Fact]
-    public void M7_LinksOpenTheirPagesAndShareSendsTheGame()
+    public void LinksOpenTheirPagesAndShareSendsTheGame()
     {
         Load("MainMenu");
         Click("Facebook", Menu.facebook);
@@ -152,7 +152,7 @@ public class MainMenuTests : Harness
     }
 
     [Fact]
-    public void M8_ControlChoiceRefusesTapWithAPadAndFollowsTheJoystick()
+    public void ControlChoiceRefusesTapWithAPadAndFollowsTheJoystick()
     {
         Host.SetJoysticks("pad");
         Load("MainMenu");
@@ -182,7 +182,7 @@ public class MainMenuTests : Harness
     }
 
     [Fact]
-    public void M9_PlayShowsTheSplashThenTheInterstitialThenLoadsCarSelectionWithTheBar()
+    public void PlayShowsTheSplashThenTheInterstitialThenLoadsCarSelectionWithTheBar()
     {
         Load("MainMenu");
         Click("Play", Menu.showSplashftn);

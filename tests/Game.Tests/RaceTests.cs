@@ -63,7 +63,7 @@ public class RaceTests : Harness
     static bool Shown(GameObject player, string part) => player.transform.FindChild("prefab").FindChild(part).GetComponent<Renderer>().enabled;
 
     [Fact]
-    public void R1_IntroPicksTheCarPlaysTheTracksClipsThroughFourFaderStagesThenShowsTheHud()
+    public void IntroPicksTheCarPlaysTheTracksClipsThroughFourFaderStagesThenShowsTheHud()
     {
         Prefs("blue", 1);
         Load("Track2");
@@ -93,7 +93,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R2_SpaceSkipsTheIntroAndNoFaderStageFollows()
+    public void SpaceSkipsTheIntroAndNoFaderStageFollows()
     {
         Prefs("orange", 1);
         Load("Track1");
@@ -112,7 +112,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R3_LightsCountDownThenStartRaceReleasesTheCarsWithTheChosenCarCameraAndMaterial()
+    public void LightsCountDownThenStartRaceReleasesTheCarsWithTheChosenCarCameraAndMaterial()
     {
         Prefs("white", 5);
         Load("Track1");
@@ -141,7 +141,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R4_TheCarGainsItsAccelerationUpToItsTopSpeedAndTheHudReadsSpeedAndDistance()
+    public void TheCarGainsItsAccelerationUpToItsTopSpeedAndTheHudReadsSpeedAndDistance()
     {
         var player = Race();
         Host.Run(1);
@@ -157,7 +157,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R4_SteersByTiltOrGamepadWhileAllowedElseByTouchHalves()
+    public void SteersByTiltOrGamepadWhileAllowedElseByTouchHalves()
     {
         var player = Race();
         Host.SetAcceleration(new Vector3(1, 0, 0));
@@ -185,7 +185,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R5_PlaceCountsRivalsOnLaterCheckpointsAndThoseAheadOnTheSame()
+    public void PlaceCountsRivalsOnLaterCheckpointsAndThoseAheadOnTheSame()
     {
         var player = Race();
         Hold(player, new Vector3(-7, 0, 20));
@@ -203,7 +203,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R5_RivalsDriveTheWaypointsAtTheirSpeedsTakeCheckpointsAndStopWhenThePlayerFinishes()
+    public void RivalsDriveTheWaypointsAtTheirSpeedsTakeCheckpointsAndStopWhenThePlayerFinishes()
     {
         Race();
         var fast = Hud.carObjects[0];
@@ -227,7 +227,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R6_BoostClicksCycleTheCounterAndAddSpeedUnlessOnTheGround()
+    public void BoostClicksCycleTheCounterAndAddSpeedUnlessOnTheGround()
     {
         var player = Race();
         Host.Run(5);
@@ -266,7 +266,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R6_TapsOnTheBoostCornerAndAPadPressBoostOnce()
+    public void TapsOnTheBoostCornerAndAPadPressBoostOnce()
     {
         Race();
         PlayerPrefs.SetString("tapControl", "True");
@@ -288,7 +288,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R6_ANitroPickupCountsFlashesBoostsAndIsGone()
+    public void ANitroPickupCountsFlashesBoostsAndIsGone()
     {
         var player = Race();
         player.transform.position = new Vector3(-7, 0, Levels.Lap / 2 - 2);
@@ -315,7 +315,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R7_EscapePausesAndResumesSwitchCamerasStepsTheViewAndResetPutsTheCarOnItsCheckpoint()
+    public void EscapePausesAndResumesSwitchCamerasStepsTheViewAndResetPutsTheCarOnItsCheckpoint()
     {
         var player = Race();
         var hud = Hud;
@@ -355,7 +355,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R8_CheckpointsOnlyCountInOrderSoSkippingOneCannotFinish()
+    public void CheckpointsOnlyCountInOrderSoSkippingOneCannotFinish()
     {
         var player = Race();
         Hold(player, new Vector3(-7, 0, 20));
@@ -378,7 +378,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R8_FinishingStopsTheRaceRewardsThePlaceShowsTheResultAndGoesToTheAdScene()
+    public void FinishingStopsTheRaceRewardsThePlaceShowsTheResultAndGoesToTheAdScene()
     {
         var player = Race();
         var effects = player.GetComponent<frictionEffect>();
@@ -420,7 +420,7 @@ public class RaceTests : Harness
     [InlineData(4, 2, true, 8000)]
     [InlineData(4, 3, false, 6000)]
     [InlineData(4, 1, true, 10000)]
-    public void R8_EachMissionNeedsItsPlaceAndEitherWayPaysByThePlaceTable(int mission, int place, bool pass, int paid)
+    public void EachMissionNeedsItsPlaceAndEitherWayPaysByThePlaceTable(int mission, int place, bool pass, int paid)
     {
         PlayerPrefs.SetInt("cashEarned", 500);
         var player = Race(mission: mission);
@@ -438,7 +438,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R8_ResultButtonsRestartTheSameMissionGoToCarSelectionOrReloadTheTrack()
+    public void ResultButtonsRestartTheSameMissionGoToCarSelectionOrReloadTheTrack()
     {
         var player = Race();
         Hold(player, new Vector3(-7, 0, 20));
@@ -462,7 +462,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R9_MissionFiveEndsInGameOverWhenTheCarFinishesHurt()
+    public void MissionFiveEndsInGameOverWhenTheCarFinishesHurt()
     {
         var player = Race(mission: 5);
         Hold(player, new Vector3(-7, 0, 20));
@@ -484,7 +484,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R9_AnUnhurtCarFinishesMissionFiveWithoutGameOver()
+    public void AnUnhurtCarFinishesMissionFiveWithoutGameOver()
     {
         var player = Race(mission: 5);
         Hold(player, new Vector3(-7, 0, 20));
@@ -498,7 +498,7 @@ public class RaceTests : Harness
     [InlineData(1, "explosion", 0.15f)]
     [InlineData(2, "friction", 0.15f)]
     [InlineData(3, null, 1f)]
-    public void R10_ARivalJustAheadShowsTheEffectOfTheStyleAndSoundsOnceAWhile(int style, string effect, float lasts)
+    public void ARivalJustAheadShowsTheEffectOfTheStyleAndSoundsOnceAWhile(int style, string effect, float lasts)
     {
         var player = Race();
         Hold(player, new Vector3(-7, 0, 20));
@@ -525,7 +525,7 @@ public class RaceTests : Harness
     [InlineData(3, 10, "friction1")]
     [InlineData(1, -10, "orgfriction2")]
     [InlineData(3, -10, "friction2")]
-    public void R10_AWallBesideTheCarShowsSideSparksAndStopsTheShakeUntilClear(int style, float x, string effect)
+    public void AWallBesideTheCarShowsSideSparksAndStopsTheShakeUntilClear(int style, float x, string effect)
     {
         var player = Race();
         var control = player.GetComponent<CarControl>();
@@ -543,7 +543,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R11_AFrontWallStopsTheSpinAboveFiveAndWrecksFromTenAsAFenceDoesFromEight()
+    public void AFrontWallStopsTheSpinAboveFiveAndWrecksFromTenAsAFenceDoesFromEight()
     {
         var player = Race();
         var effects = player.GetComponent<frictionEffect>();
@@ -571,7 +571,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R11_AWreckSlowsTimeThenResetsTheCarWithABlinkAndGivesBackCameraAndSound()
+    public void AWreckSlowsTimeThenResetsTheCarWithABlinkAndGivesBackCameraAndSound()
     {
         var player = Race();
         var effects = player.GetComponent<frictionEffect>();
@@ -605,7 +605,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R12_ARolledCarThatStopsIsResetAndAStillCarUnderTiltAfterASecond()
+    public void ARolledCarThatStopsIsResetAndAStillCarUnderTiltAfterASecond()
     {
         var player = Race();
         Assert.True(Host.RunUntil(() => Time.timeSinceLevelLoad > 5, 3));
@@ -626,7 +626,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R13_FencesShowOnlyWhileOneIsAheadWithinTwentyFiveUnits()
+    public void FencesShowOnlyWhileOneIsAheadWithinTwentyFiveUnits()
     {
         var player = Race();
         var fence = GameObject.Find("Fence").GetComponent<MeshRenderer>();
@@ -640,7 +640,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R14_RampTakesSteeringAwayUntilLandingAndWrongWayAndCrowdTriggersAct()
+    public void RampTakesSteeringAwayUntilLandingAndWrongWayAndCrowdTriggersAct()
     {
         var player = Race();
         var sound = player.GetComponent<CarSound>();
@@ -666,7 +666,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R15_LapsCountAtTheFirstCheckpointAndOnlyTheExpectedCheckpointAdvances()
+    public void LapsCountAtTheFirstCheckpointAndOnlyTheExpectedCheckpointAdvances()
     {
         var player = Race();
         Host.Run(1);
@@ -687,7 +687,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R16_KeyboardInTheEditorNavigatesPauseAndConfirmsWithE()
+    public void KeyboardInTheEditorNavigatesPauseAndConfirmsWithE()
     {
         Application.platform = RuntimePlatform.WindowsEditor;
         Race();
@@ -711,7 +711,7 @@ public class RaceTests : Harness
     }
 
     [Fact]
-    public void R16_APadNavigatesOnlyInGamepadModeAndTouchGetsEveryButtonWithoutOne()
+    public void APadNavigatesOnlyInGamepadModeAndTouchGetsEveryButtonWithoutOne()
     {
         Host.SetJoysticks("pad");
         Race();

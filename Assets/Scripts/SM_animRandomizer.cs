@@ -16,8 +16,7 @@ public class SM_animRandomizer : MonoBehaviour
     {
         // The integer Range excludes its maximum, so the index stays within the array; an empty
         // animList throws.
-        float animNum = Mathf.Round(UnityEngine.Random.Range(0, animList.Length));
-        actualAnim = animList[(int)animNum];
+        actualAnim = animList[UnityEngine.Random.Range(0, animList.Length)];
         animation.Play(actualAnim.name);
         animation[actualAnim.name].speed = UnityEngine.Random.Range(minSpeed, maxSpeed);
     }
